@@ -1,5 +1,4 @@
 using BanglaCalendar.Services;
-using BanglaCalendar.ViewModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

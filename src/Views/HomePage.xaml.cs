@@ -42,25 +42,25 @@ namespace BanglaCalendar.Views
             // The spinner overlays the whole page and stays visible until navigation completes; if
             // NavigateFromMenu throws, it stays visible.
             spinner.IsVisible = true;
-            await RootPage.NavigateFromMenu((int)MainPage.PageList.BanglaCalendar);            
+            await RootPage.NavigateFromMenu((int)MenuItemType.BanglaCalendar);            
             spinner.IsVisible = false;
         }
         async void EnglishCalendar_ClickedAsync(object sender, EventArgs e)
         {
             spinner.IsVisible = true;
-            await RootPage.NavigateFromMenu((int)MainPage.PageList.EnglishCalendar);
+            await RootPage.NavigateFromMenu((int)MenuItemType.EnglishCalendar);
             spinner.IsVisible = false;
         }
         async void HijriCalendar_ClickedAsync(object sender, EventArgs e)
         {
             spinner.IsVisible = true;
-            await RootPage.NavigateFromMenu((int)MainPage.PageList.HijriCalendar);
+            await RootPage.NavigateFromMenu((int)MenuItemType.HijriCalendar);
             spinner.IsVisible = false;
         }
         async void Services_ClickedAsync(object sender, EventArgs e)
         {
             spinner.IsVisible = true;
-            await RootPage.NavigateFromMenu((int)MainPage.PageList.Services);
+            await RootPage.NavigateFromMenu((int)MenuItemType.OtherServices);
             spinner.IsVisible = false;
         }
     }

@@ -1,4 +1,4 @@
-using BanglaCalendar.CommonClasses;
+using BanglaCalendar.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -39,7 +39,7 @@ namespace BanglaCalendar.Views
 
 					  MenuPages.Add(id, new NavigationPage(new HomePage()));
 					  break;
-					case (int)MenuItemType.Other:
+					case (int)MenuItemType.OtherServices:
 
 					  MenuPages.Add(id, new NavigationPage(new OtherServicesPage()));
 					  break;
@@ -55,11 +55,11 @@ namespace BanglaCalendar.Views
 
 						MenuPages.Add(id, new NavigationPage(new HijriCalendarPage()));
 						break;
-					case (int)MenuItemType.Info:
+					case (int)MenuItemType.CalendarInfo:
 
 						MenuPages.Add(id, new NavigationPage(new CalendarInfoPage()));
 						break;
-					case (int)MenuItemType.About:
+					case (int)MenuItemType.AboutUs:
 
 						MenuPages.Add(id, new NavigationPage(new AboutUsPage()));
 						break;
