@@ -302,10 +302,10 @@ namespace BanglaCalendar.Views
                 }
             }
             // The Bangla year has moved on within this month, so its last two digits become a
-            // suffix. For example, 1428 gives "28", and the subtitle ends "1427-28".
+            // suffix in Bangla digits. For example, 1428 gives "২৮", and the subtitle ends "১৪২৭-২৮".
             if (headerYear > startDate.Year)
             {
-                headerMonthYearSfx = headerYear.ToString().Substring(2);
+                headerMonthYearSfx = Utility.ConvertNumberToBangla(headerYear.ToString().Substring(2));
             }
 
             if (DisplayHeaderSubtitle)
@@ -380,11 +380,12 @@ namespace BanglaCalendar.Views
 
         private void Calendar_Swiped(object sender, SwipedEventArgs e)
         {
-            if (e.Direction == SwipeDirection.Left)
+            // A swipe stops at the year limits, as the buttons that RenderView disables there.
+            if (e.Direction == SwipeDirection.Left && btnNext.IsEnabled)
             {
                 ToNextMonth();
             }
-            else if (e.Direction == SwipeDirection.Right)
+            else if (e.Direction == SwipeDirection.Right && btnPrevious.IsEnabled)
             {
                 ToPreviousMonth();
             }

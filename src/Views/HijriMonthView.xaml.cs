@@ -507,11 +507,12 @@ namespace BanglaCalendar.Views
 
         private void Calendar_Swiped(object sender, SwipedEventArgs e)
         {
-            if (e.Direction == SwipeDirection.Left)
+            // A swipe stops at the year limits, as the buttons that RenderView disables there.
+            if (e.Direction == SwipeDirection.Left && btnNext.IsEnabled)
             {
                 ToNextMonth();
             }
-            else if (e.Direction == SwipeDirection.Right)
+            else if (e.Direction == SwipeDirection.Right && btnPrevious.IsEnabled)
             {
                 ToPreviousMonth();
             }
