@@ -41,7 +41,8 @@ namespace BanglaCalendar.Services
             bDate = new CustomDate();
             // Fills both dates and the weekday at construction, so the properties are never empty
             // before the first explicit conversion.
-            ConvertDate(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year);
+            DateTime today = DateTime.Now;
+            ConvertDate(today.Day, today.Month, today.Year);
         }
 
         public ConversionType ConversionType

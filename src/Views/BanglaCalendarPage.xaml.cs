@@ -29,7 +29,8 @@ namespace BanglaCalendar.Views
             if (ResetView)
             {
                 var dateConverter = new be.BanglaDateConverter();
-                dateConverter.ConvertDate(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year, ConversionType.ToBangla);
+                DateTime today = DateTime.Now;
+                dateConverter.ConvertDate(today.Day, today.Month, today.Year, ConversionType.ToBangla);
 
                 // Month and year are both set before rendering so the view draws the converted
                 // month once.

@@ -209,7 +209,8 @@ namespace BanglaCalendar.Views
             if (Year == 0 || Month == 0)
             {
                 BanglaDateConverter converter = new BanglaDateConverter();
-                converter.ConvertDate(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year, ConversionType.ToBangla);
+                DateTime today = DateTime.Now;
+                converter.ConvertDate(today.Day, today.Month, today.Year, ConversionType.ToBangla);
                 Year = converter.BanglaDate.Year;
                 Month = converter.BanglaDate.Month;
             }

@@ -26,8 +26,9 @@ namespace BanglaCalendar.Views
                 // Month and Year are set before RenderView so the grid is rebuilt once for the
                 // current month; without the RenderView call the month view has no shown trigger
                 // to redraw.
-                monthView.Month = DateTime.Now.Month;
-                monthView.Year = DateTime.Now.Year;
+                DateTime today = DateTime.Now;
+                monthView.Month = today.Month;
+                monthView.Year = today.Year;
                 monthView.RenderView();
             }
             // Cleared on every appearance, so a reset applies only to the next appearance after

@@ -115,7 +115,8 @@ namespace BanglaCalendar.Views
             {
                 BanglaDateConverter converter = new BanglaDateConverter();
                 // After a ToBangla conversion, EnglishDate holds the converted input date.
-                converter.ConvertDate(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year, ConversionType.ToBangla);
+                DateTime today = DateTime.Now;
+                converter.ConvertDate(today.Day, today.Month, today.Year, ConversionType.ToBangla);
                 Year = converter.EnglishDate.Year;
                 Month = converter.EnglishDate.Month;
             }

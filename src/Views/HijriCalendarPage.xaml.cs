@@ -29,9 +29,9 @@ namespace BanglaCalendar.Views
             {
                 /* Retain current HijriMonth and Year when user goes back */
                 HijriDateConverter hc = new HijriDateConverter();
-                // Reads DateTime.Now once per component, so a call that spans midnight could mix
-                // parts of two dates.
-                hc.GregToHijri(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year);
+                // Reads DateTime.Now once, so day, month and year come from the same date.
+                DateTime today = DateTime.Now;
+                hc.GregToHijri(today.Day, today.Month, today.Year);
                 monthView.Month = hc.HijriDate.Month;
                 monthView.Year = hc.HijriDate.Year;
                 // Setting Month and Year alone does not redraw; the view is rebuilt here after

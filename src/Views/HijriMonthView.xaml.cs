@@ -194,7 +194,8 @@ namespace BanglaCalendar.Views
             if (Year == 0 || Month == 0)
             {
                 HijriDateConverter converter = new HijriDateConverter();
-                converter.GregToHijri(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year);
+                DateTime today = DateTime.Now;
+                converter.GregToHijri(today.Day, today.Month, today.Year);
 
                 Year = converter.HijriDate.Year;
                 Month = converter.HijriDate.Month;

@@ -25,7 +25,8 @@ namespace BanglaCalendar.Views
             HijriDateConverter hijriDateConverter = new HijriDateConverter();
             // The Hijri converter is filled by this call from today's local date; the Bengali
             // converter's BanglaDate and EnglishDate are read without a call.
-            hijriDateConverter.GregToHijri(DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year);
+            DateTime today = DateTime.Now;
+            hijriDateConverter.GregToHijri(today.Day, today.Month, today.Year);
             // Digits are converted to Bengali script separately for day and year; the month comes
             // as a full name, so the result reads day, month, year.
             string banglaDate = Utility.ConvertNumberToBangla(banglaDateConverter.BanglaDate.Day.ToString()) + " " + Utility.GetBanglaMonthName(banglaDateConverter.BanglaDate.Month, MonthNameType.FullName) + " " + Utility.ConvertNumberToBangla(banglaDateConverter.BanglaDate.Year.ToString());

@@ -152,6 +152,12 @@ namespace BanglaCalendar.Tests
             Assert.Same(Style("tableCellWeekend"), days[5].Style);
             Assert.Same(Style("tableCellInactive"), days[31].Style);
             Assert.Equal("১১ মার্চ ২০২৪", TappedDate(days[1]));
+
+            var columns = (ObservableCollection<object>)calendar.Picker.ItemsSource;
+            string lastYear = (string)((ObservableCollection<object>)columns[1]).Last();
+            calendar.Pick("জিলহজ", lastYear);
+            calendar.Swipe(SwipeDirection.Left);
+            Assert.Equal("জিলহজ " + lastYear, calendar.Title);
         }
 
         [Fact]
