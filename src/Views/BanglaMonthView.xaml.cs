@@ -215,7 +215,7 @@ namespace BanglaCalendar.Views
                 Month = converter.BanglaDate.Month;
             }
 
-            if (Device.RuntimePlatform == "UWP")
+            if (Device.RuntimePlatform == Device.UWP)
             {
                 SfPicker sfPicker = picker;
                 pickerPlaceholder.Children.Clear();
@@ -675,7 +675,7 @@ namespace BanglaCalendar.Views
 
         private void ReAssignPicker()
         {
-            if (Device.RuntimePlatform != "UWP")
+            if (Device.RuntimePlatform != Device.UWP)
             {
                 // The reference is kept in a local before Children.Clear detaches the picker from
                 // its parent, then added back to pickerPlaceholder.

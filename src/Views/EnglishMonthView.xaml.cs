@@ -124,7 +124,7 @@ namespace BanglaCalendar.Views
             // On UWP the picker is taken out of the hidden placeholder. It goes into the root
             // layout at index 2, above the ScrollView and the placeholder and below the spinner.
             // ReAssignPicker skips UWP so it is not moved back.
-            if (Device.RuntimePlatform == "UWP")
+            if (Device.RuntimePlatform == Device.UWP)
             {
                 var temp = picker;
                 pickerPlaceholder.Children.Clear();
@@ -395,7 +395,7 @@ namespace BanglaCalendar.Views
         private void Header_Tapped(object sender, EventArgs e)
         {
             // On Android the ItemsSource binding is set again before every opening.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 picker.SetBinding(Syncfusion.SfPicker.XForms.SfPicker.ItemsSourceProperty, "PickerList");
             }
@@ -472,7 +472,7 @@ namespace BanglaCalendar.Views
         /// </summary>
         private void ReAssignPicker()
         {
-            if (Device.RuntimePlatform != "UWP")
+            if (Device.RuntimePlatform != Device.UWP)
             {
                 var temp = picker;
                 pickerPlaceholder.Children.Clear();

@@ -92,7 +92,7 @@ namespace BanglaCalendar.Views
 
                 Detail = NewPage;
 
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     await Task.Delay(100);
                 }
@@ -104,12 +104,12 @@ namespace BanglaCalendar.Views
         {
             // On UWP, when the menu fills the full page height, both panes get 48 bottom padding;
             // otherwise it returns to zero.
-            if (Master.Height == Height && Device.RuntimePlatform == "UWP")
+            if (Master.Height == Height && Device.RuntimePlatform == Device.UWP)
             {
                 Master.Padding = new Thickness(0, 0, 0, 48);
                 Detail.Padding = new Thickness(0, 0, 0, 48);
             }
-            else if (Master.Height != Height && Device.RuntimePlatform == "UWP")
+            else if (Master.Height != Height && Device.RuntimePlatform == Device.UWP)
             {
                 Master.Padding = new Thickness(0, 0, 0, 0);
                 Detail.Padding = new Thickness(0, 0, 0, 0);

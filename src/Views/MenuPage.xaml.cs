@@ -22,7 +22,7 @@ namespace BanglaCalendar.Views
             BindingContext = this;
 
             // On iOS the title shows only the menu glyph.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 this.Title = "☰";
             }
@@ -33,7 +33,7 @@ namespace BanglaCalendar.Views
 
             
             // Pushes the list below the status bar on every platform except UWP.
-            if (Device.RuntimePlatform != "UWP")
+            if (Device.RuntimePlatform != Device.UWP)
             {
                 ListViewMenu.Margin = new Thickness(0, 30, 0, 0);
             }
@@ -71,30 +71,30 @@ namespace BanglaCalendar.Views
 
         public void SelectMenu(int id)
         {
-            // Cases are MenuItemType values cast to int, not list positions: 6 selects
-            // menuItems[4] and 7 selects menuItems[6]. Any other id, such as 4, is ignored and
-            // leaves the selection unchanged.
+            // Cases are MenuItemType values, not list positions: CalendarInfo selects
+            // menuItems[4]. Any other id, such as Settings, is ignored and leaves the selection
+            // unchanged.
             switch(id)
             {
-                case 0:
+                case (int)MenuItemType.Home:
                     ListViewMenu.SelectedItem = menuItems[0];
                     break;
-                case 1:
+                case (int)MenuItemType.BanglaCalendar:
                     ListViewMenu.SelectedItem = menuItems[1];
                     break;
-                case 2:
+                case (int)MenuItemType.EnglishCalendar:
                     ListViewMenu.SelectedItem = menuItems[2];
                     break;
-                case 3:
+                case (int)MenuItemType.HijriCalendar:
                     ListViewMenu.SelectedItem = menuItems[3];
                     break;
-                case 6:
+                case (int)MenuItemType.CalendarInfo:
                     ListViewMenu.SelectedItem = menuItems[4];
                     break;
-                case 5:
+                case (int)MenuItemType.OtherServices:
                     ListViewMenu.SelectedItem = menuItems[5];
                     break;
-                case 7:
+                case (int)MenuItemType.AboutUs:
                     ListViewMenu.SelectedItem = menuItems[6];
                     break;
             }
