@@ -217,12 +217,11 @@ namespace BanglaCalendar.Views
 
             if (Device.RuntimePlatform == Device.UWP)
             {
-                SfPicker sfPicker = picker;
                 pickerPlaceholder.Children.Clear();
                 // After the clear, placeholder holds the ScrollView, pickerPlaceholder and the
                 // spinner. Index 2 puts the picker before the spinner, which stays last. On UWP
                 // the picker then lives here, which is why ReAssignPicker skips UWP.
-                placeholder.Children.Insert(2, sfPicker);
+                placeholder.Children.Insert(2, picker);
             }
 
             RenderView();
@@ -287,8 +286,7 @@ namespace BanglaCalendar.Views
                 btnNext.IsEnabled = true;
             }
 
-            Grid grdTG = grdMonthGrid;
-            grdTG.Children.Clear();
+            grdMonthGrid.Children.Clear();
 
             //Render index row
             int weekIndex = 2; //start with Saturday for Bangla calendar
@@ -306,7 +304,7 @@ namespace BanglaCalendar.Views
                         }
                     }
                 };
-                grdTG.Children.Add(grdTH, i, 0);
+                grdMonthGrid.Children.Add(grdTH, i, 0);
                 weekIndex++;
 
                 if (weekIndex > 7)
@@ -442,7 +440,7 @@ namespace BanglaCalendar.Views
                     tgr.Tapped += Date_Tapped;
                     cell.GestureRecognizers.Add(tgr);
 
-                    grdTG.Children.Add(cell, j, i);
+                    grdMonthGrid.Children.Add(cell, j, i);
                     bdc.NextDay();
 
                     // The check runs after NextDay, so it looks at the following day. When the
@@ -677,11 +675,10 @@ namespace BanglaCalendar.Views
         {
             if (Device.RuntimePlatform != Device.UWP)
             {
-                // The reference is kept in a local before Children.Clear detaches the picker from
-                // its parent, then added back to pickerPlaceholder.
-                SfPicker sfPicker = picker;
+                // Children.Clear detaches the picker from its parent, then it is added back to
+                // pickerPlaceholder.
                 pickerPlaceholder.Children.Clear();
-                pickerPlaceholder.Children.Add(sfPicker);
+                pickerPlaceholder.Children.Add(picker);
             }
         }
     }

@@ -126,9 +126,8 @@ namespace BanglaCalendar.Views
             // ReAssignPicker skips UWP so it is not moved back.
             if (Device.RuntimePlatform == Device.UWP)
             {
-                var temp = picker;
                 pickerPlaceholder.Children.Clear();
-                placeholder.Children.Insert(2, temp);
+                placeholder.Children.Insert(2, picker);
             }
 
             RenderView();
@@ -176,8 +175,7 @@ namespace BanglaCalendar.Views
                 btnNext.IsEnabled = true;
             }
 
-            var grdMonth = grdMonthGrid;
-            grdMonth.Children.Clear();
+            grdMonthGrid.Children.Clear();
 
             // Column 0 must label the grid's first day, the week start found for Sunday below. The
             // index runs 2, 3, 4, 5, 6, 7 and then wraps to 1 for column 6.
@@ -186,7 +184,7 @@ namespace BanglaCalendar.Views
             {
                 var txtCell = new StackLayout() { Style = Application.Current.Resources["tableHeaderRow"] as Style };
                 txtCell.Children.Add(new Label { Text = Utility.GetWeekdayName(dOfW, WeekdayType.ShortName), Style = Application.Current.Resources["tableHeaderText"] as Style });
-                grdMonth.Children.Add(txtCell, i, 0);
+                grdMonthGrid.Children.Add(txtCell, i, 0);
                 dOfW++;
                 if (dOfW > 7)
                 {
@@ -287,7 +285,7 @@ namespace BanglaCalendar.Views
                     dayItemFooterStyle.Children.Add(new Label { Text = bangladate, Style = Application.Current.Resources[cellFooterStyleKey] as Style });
 
 
-                    grdMonth.Children.Add(dayItemStyle, j, i);
+                    grdMonthGrid.Children.Add(dayItemStyle, j, i);
 
                     converter.NextDay();
 
@@ -474,9 +472,8 @@ namespace BanglaCalendar.Views
         {
             if (Device.RuntimePlatform != Device.UWP)
             {
-                var temp = picker;
                 pickerPlaceholder.Children.Clear();
-                pickerPlaceholder.Children.Add(temp);
+                pickerPlaceholder.Children.Add(picker);
             }
         }
     }

@@ -206,9 +206,8 @@ namespace BanglaCalendar.Views
             // position.
             if (Device.RuntimePlatform == Device.UWP)
             {
-                SfPicker detachPicker = picker;
                 pickerPlaceholder.Children.Clear();
-                placeholder.Children.Insert(2, detachPicker);
+                placeholder.Children.Insert(2, picker);
             }
 
             RenderView();
@@ -268,8 +267,7 @@ namespace BanglaCalendar.Views
                 btnNext.IsEnabled = true;
             }
 
-            Grid grdCalendarGrid = grdMonthGrid;
-            grdCalendarGrid.Children.Clear();
+            grdMonthGrid.Children.Clear();
 
             // The header runs 2,3,4,5,6,7,1, wrapping after 7. This order has to line up with the
             // day rows, which start on the Sunday on or before the 1st.
@@ -285,7 +283,7 @@ namespace BanglaCalendar.Views
                         Style = Application.Current.Resources["tableHeaderText"] as Style,
                     });
 
-                grdCalendarGrid.Children.Add(gridHeader, i, 0);
+                grdMonthGrid.Children.Add(gridHeader, i, 0);
                 dayOfWeek++;
                 if (dayOfWeek > 7)
                 {
@@ -408,7 +406,7 @@ namespace BanglaCalendar.Views
                             Style = Application.Current.Resources[calendarCellFooterTextStyle] as Style,
                         });
 
-                    grdCalendarGrid.Children.Add(cell, col, row);
+                    grdMonthGrid.Children.Add(cell, col, row);
 
                     hdc.NextDay();
 
@@ -606,9 +604,8 @@ namespace BanglaCalendar.Views
         {
             if (Device.RuntimePlatform != Device.UWP)
             {
-                SfPicker detachPicker = picker;
                 pickerPlaceholder.Children.Clear();
-                pickerPlaceholder.Children.Add(detachPicker);
+                pickerPlaceholder.Children.Add(picker);
             }
         }
     }
