@@ -96,13 +96,13 @@ namespace BanglaCalendar
             FirstEnglishYear = 1990; // By Static Defination
             LastEnglishYear = now.Year + NextYears;
 
-            BanglaDateConverter g = new BanglaDateConverter();
-            var CurrentBanglaDate = g.ConvertDate(now.Day, now.Month, now.Year, ConversionType.ToBangla);
+            BanglaDateConverter bdc = new BanglaDateConverter();
+            var CurrentBanglaDate = bdc.ConvertDate(now.Day, now.Month, now.Year, ConversionType.ToBangla);
             FirstBanglaYear = 1396; // By Static Defination
             LastBanglaYear = CurrentBanglaDate.Year + NextYears;
 
-            HijriDateConverter h = new HijriDateConverter();
-            var CurrentHijriDate = h.GregToHijri(now.Day, now.Month, now.Year);
+            HijriDateConverter hdc = new HijriDateConverter();
+            var CurrentHijriDate = hdc.GregToHijri(now.Day, now.Month, now.Year);
             FirstHijriYear = 1430; // By Static Defination
             LastHijriYear = CurrentHijriDate.Year + NextYears;
         }

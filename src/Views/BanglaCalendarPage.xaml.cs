@@ -1,4 +1,4 @@
-using be = BanglaCalendar.Services;
+using BanglaCalendar.Services;
 using BanglaCalendar.Models;
 using System;
 using Xamarin.Forms;
@@ -28,7 +28,7 @@ namespace BanglaCalendar.Views
             /*Redraw with current date when a reset is requested*/
             if (ResetView)
             {
-                var dateConverter = new be.BanglaDateConverter();
+                var dateConverter = new BanglaDateConverter();
                 DateTime today = DateTime.Now;
                 dateConverter.ConvertDate(today.Day, today.Month, today.Year, ConversionType.ToBangla);
 

@@ -314,16 +314,16 @@ namespace BanglaCalendar.Views
             }
 
             BanglaDateConverter bdc = new BanglaDateConverter();
-            // This is the English date of the 1st of the shown Bangla month. fistDay and the
+            // This is the English date of the 1st of the shown Bangla month. firstDay and the
             // subtitle are derived from it.
             bdc.ConvertDate(1, Month, Year, ConversionType.ToEnglish);
 
-            DateTime fistDay = new DateTime(bdc.EnglishDate.Year, bdc.EnglishDate.Month, bdc.EnglishDate.Day);
-            int bMonth = fistDay.Month;
-            int bYear = fistDay.Year;
-            string bSufix = "";
+            DateTime firstDay = new DateTime(bdc.EnglishDate.Year, bdc.EnglishDate.Month, bdc.EnglishDate.Day);
+            int lastEnglishMonth = firstDay.Month;
+            int lastEnglishYear = firstDay.Year;
+            string lastEnglishYearSuffix = "";
 
-            DateTime firstCellDate = fistDay.StartOfWeek(DayOfWeek.Sunday);
+            DateTime firstCellDate = firstDay.StartOfWeek(DayOfWeek.Sunday);
 
             List<DayOfWeek> weekends = new List<DayOfWeek>
             {
@@ -334,7 +334,7 @@ namespace BanglaCalendar.Views
             // The top-left cell can fall before the 1st, so the converter is moved back to that
             // cell's date. The grid then opens with trailing days of the previous month. Otherwise
             // the converter still holds the 1st from the conversion above.
-            if (fistDay.Date != firstCellDate.Date)
+            if (firstDay.Date != firstCellDate.Date)
             {
                 bdc.ConvertDate(firstCellDate.Day, firstCellDate.Month, firstCellDate.Year, ConversionType.ToBangla);
             }
@@ -444,13 +444,14 @@ namespace BanglaCalendar.Views
                     bdc.NextDay();
 
                     // The check runs after NextDay, so it looks at the following day. When the
-                    // grid ends, bMonth and bYear hold the English month and year of the displayed
-                    // Bangla month's last day. Until then they keep the first day's values, so a
-                    // month inside one English month gets no dash in the subtitle.
+                    // grid ends, lastEnglishMonth and lastEnglishYear hold the English month and
+                    // year of the displayed Bangla month's last day. Until then they keep the first
+                    // day's values, so a month inside one English month gets no dash in the
+                    // subtitle.
                     if (bdc.BanglaDate.Month == Month && bdc.BanglaDate.Year == Year)
                     {
-                        bMonth = bdc.EnglishDate.Month;
-                        bYear = bdc.EnglishDate.Year;
+                        lastEnglishMonth = bdc.EnglishDate.Month;
+                        lastEnglishYear = bdc.EnglishDate.Year;
                     }
                 }
             }
@@ -458,25 +459,25 @@ namespace BanglaCalendar.Views
             // This happens only when the Bangla month runs into the next English year.
             // Substring(2) on a four-digit year keeps its last two digits, which are appended as
             // "-yy" after the first day's year.
-            if (bYear > fistDay.Year)
+            if (lastEnglishYear > firstDay.Year)
             {
                 //appending "-yy"
-                bSufix = bYear.ToString().Substring(2);
+                lastEnglishYearSuffix = lastEnglishYear.ToString().Substring(2);
             }
 
             if (DisplayHeaderSubtitle)
             {
                 Label lblSubtitle = new Label
                 {
-                    Text = $"{Utility.GetEnglishMonthName(fistDay.Month, false, MonthNameType.ShortName)}" +
-                        $"{(bMonth != fistDay.Month ? "-" + Utility.GetEnglishMonthName(bMonth, false, MonthNameType.ShortName) : "")} " +
-                        $"{fistDay.Year.ToString()}",
+                    Text = $"{Utility.GetEnglishMonthName(firstDay.Month, false, MonthNameType.ShortName)}" +
+                        $"{(lastEnglishMonth != firstDay.Month ? "-" + Utility.GetEnglishMonthName(lastEnglishMonth, false, MonthNameType.ShortName) : "")} " +
+                        $"{firstDay.Year.ToString()}",
                     Style = Xamarin.Forms.Application.Current.Resources["calendarHeaderSubtitle"] as Style
                 };
 
-                if (!string.IsNullOrEmpty(bSufix))
+                if (!string.IsNullOrEmpty(lastEnglishYearSuffix))
                 {
-                    lblSubtitle.Text += "-" + bSufix;
+                    lblSubtitle.Text += "-" + lastEnglishYearSuffix;
                 }
 
                 grdHeader.Children.Add(lblSubtitle);

@@ -263,29 +263,29 @@ namespace BanglaCalendar.Views
                     {
                         bangladate = $"১ {Utility.GetBanglaMonthName(converter.BanglaDate.Month, true, MonthNameType.ShortName)}";
                     }
-                    var dayItemStyle = new StackLayout() { Style = Application.Current.Resources[cellStyleKey] as Style };
-                    var dayItemContentStyle = new StackLayout() { Style = Application.Current.Resources["tableCellContent"] as Style };
-                    var dayItemFooterStyle = new StackLayout() { Style = Application.Current.Resources["tableCellFooter"] as Style };
-                    dayItemStyle.Children.Add(dayItemContentStyle);
-                    dayItemStyle.Children.Add(dayItemFooterStyle);
+                    var dayItem = new StackLayout() { Style = Application.Current.Resources[cellStyleKey] as Style };
+                    var dayItemContent = new StackLayout() { Style = Application.Current.Resources["tableCellContent"] as Style };
+                    var dayItemFooter = new StackLayout() { Style = Application.Current.Resources["tableCellFooter"] as Style };
+                    dayItem.Children.Add(dayItemContent);
+                    dayItem.Children.Add(dayItemFooter);
 
                     // This hidden label must stay the cell's first child. Date_Tapped reads
                     // Children[0] and splits its text on '-' into day, month and year, in that
                     // order.
-                    var tempEngDate = new Label { IsVisible = false, Text = $"{converter.EnglishDate.Day.ToString()}-{converter.EnglishDate.Month.ToString()}-{converter.EnglishDate.Year.ToString()}" };
-                    dayItemStyle.Children.Insert(0, tempEngDate);
+                    var engDateLabel = new Label { IsVisible = false, Text = $"{converter.EnglishDate.Day.ToString()}-{converter.EnglishDate.Month.ToString()}-{converter.EnglishDate.Year.ToString()}" };
+                    dayItem.Children.Insert(0, engDateLabel);
 
                     var dateTap = new TapGestureRecognizer();
                     dateTap.Tapped += Date_Tapped;
-                    dayItemStyle.GestureRecognizers.Add(dateTap);
+                    dayItem.GestureRecognizers.Add(dateTap);
 
 
 
-                    dayItemContentStyle.Children.Add(new Label { Text = Utility.ConvertNumberToBangla(converter.EnglishDate.Day.ToString()), Style = Application.Current.Resources[cellContentStyleKey] as Style });
-                    dayItemFooterStyle.Children.Add(new Label { Text = bangladate, Style = Application.Current.Resources[cellFooterStyleKey] as Style });
+                    dayItemContent.Children.Add(new Label { Text = Utility.ConvertNumberToBangla(converter.EnglishDate.Day.ToString()), Style = Application.Current.Resources[cellContentStyleKey] as Style });
+                    dayItemFooter.Children.Add(new Label { Text = bangladate, Style = Application.Current.Resources[cellFooterStyleKey] as Style });
 
 
-                    grdMonthGrid.Children.Add(dayItemStyle, j, i);
+                    grdMonthGrid.Children.Add(dayItem, j, i);
 
                     converter.NextDay();
 
@@ -405,11 +405,11 @@ namespace BanglaCalendar.Views
 
         private void Date_Tapped(object sender, EventArgs e)
         {
-            var sender_ = sender as StackLayout;
-            var sfinternalpopup = new SfPopupLayout();
-            sfinternalpopup.PopupView.ShowHeader = false;
-            sfinternalpopup.PopupView.ShowFooter = false;
-            var eDateText = (sender_.Children[0] as Label).Text.Split('-');
+            var cell = sender as StackLayout;
+            var popup = new SfPopupLayout();
+            popup.PopupView.ShowHeader = false;
+            popup.PopupView.ShowFooter = false;
+            var eDateText = (cell.Children[0] as Label).Text.Split('-');
             CustomDate eDate = new CustomDate(Convert.ToInt32(eDateText[0]), Convert.ToInt32(eDateText[1]), Convert.ToInt32(eDateText[2]));
             DataTemplate contentTemplate = new DataTemplate(() =>
             {
@@ -418,8 +418,8 @@ namespace BanglaCalendar.Views
                     EnglishDate = eDate
                 };
             });
-            sfinternalpopup.PopupView.ContentTemplate = contentTemplate;
-            sfinternalpopup.Show(false);
+            popup.PopupView.ContentTemplate = contentTemplate;
+            popup.Show(false);
         }
 
         private void Picker_Cancelled(object sender, EventArgs e)
@@ -432,13 +432,13 @@ namespace BanglaCalendar.Views
             var selected = (ObservableCollection<object>)picker.SelectedItem;
             // The picker shows display strings. Months and Years map them back to numbers, and a
             // string missing from either dictionary throws.
-            int mon = Months[selected[0].ToString()];
-            int yer = Years[selected[1].ToString()];
+            int month = Months[selected[0].ToString()];
+            int year = Years[selected[1].ToString()];
             // The grid is rebuilt only when the month or year actually changed.
-            if (yer != Year || mon != Month)
+            if (year != Year || month != Month)
             {
-                Month = mon;
-                Year = yer;
+                Month = month;
+                Year = year;
                 RenderView();
             }
             picker.IsOpen = false;

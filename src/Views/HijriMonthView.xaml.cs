@@ -296,10 +296,10 @@ namespace BanglaCalendar.Views
 
             DateTime hijriFirstDate = new DateTime(hdc.GregDate.Year, hdc.GregDate.Month, hdc.GregDate.Day);
 
-            int firstGregMonth = hijriFirstDate.Month;
-            int firstGregYear = hijriFirstDate.Year;
+            int lastGregMonth = hijriFirstDate.Month;
+            int lastGregYear = hijriFirstDate.Year;
 
-            string lastGregYear = string.Empty;
+            string lastGregYearSuffix = string.Empty;
 
             DateTime firstDateOfWeek = hijriFirstDate.StartOfWeek(DayOfWeek.Sunday);
             // Friday and Saturday are weekends for the cell styles, and they are compared against
@@ -415,17 +415,17 @@ namespace BanglaCalendar.Views
                     // the Hijri month ends.
                     if (hdc.HijriDate.Month == Month && hdc.HijriDate.Year == Year)
                     {
-                        firstGregMonth = hdc.GregDate.Month;
-                        firstGregYear = hdc.GregDate.Year;
+                        lastGregMonth = hdc.GregDate.Month;
+                        lastGregYear = hdc.GregDate.Year;
                     }
                 }
             }
 
             // This adds a suffix when the Hijri month crosses a Gregorian year end. Substring(2)
             // keeps the last two digits of a four-digit year, so "2024" gives "24".
-            if (firstGregYear > hijriFirstDate.Year)
+            if (lastGregYear > hijriFirstDate.Year)
             {
-                lastGregYear = firstGregYear.ToString().Substring(2);
+                lastGregYearSuffix = lastGregYear.ToString().Substring(2);
             }
 
             if (DisplayHeaderSubtitle)
@@ -434,13 +434,13 @@ namespace BanglaCalendar.Views
                 // the start year, then any suffix from above.
                 Label labelSubTitle = new Label
                 {
-                    Text = Utility.GetEnglishMonthName(hijriFirstDate.Month, abbreviated: false, MonthNameType.ShortName) + (firstGregMonth != hijriFirstDate.Month ? "-" + Utility.GetEnglishMonthName(firstGregMonth, abbreviated: false, MonthNameType.ShortName) : string.Empty) + " " + hijriFirstDate.Year.ToString(),
+                    Text = Utility.GetEnglishMonthName(hijriFirstDate.Month, abbreviated: false, MonthNameType.ShortName) + (lastGregMonth != hijriFirstDate.Month ? "-" + Utility.GetEnglishMonthName(lastGregMonth, abbreviated: false, MonthNameType.ShortName) : string.Empty) + " " + hijriFirstDate.Year.ToString(),
                     Style = Application.Current.Resources["calendarHeaderSubtitle"] as Style,
                 };
 
-                if (!string.IsNullOrEmpty(lastGregYear))
+                if (!string.IsNullOrEmpty(lastGregYearSuffix))
                 {
-                    labelSubTitle.Text = labelSubTitle.Text + "-" + lastGregYear;
+                    labelSubTitle.Text = labelSubTitle.Text + "-" + lastGregYearSuffix;
                 }
 
                 grdHeader.Children.Add(labelSubTitle);
