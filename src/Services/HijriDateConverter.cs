@@ -11,7 +11,7 @@ namespace BanglaCalendar.Services
     /// </summary>
     public class HijriDateConverter
     {
-        #region Variations
+        #region Variables
 
         public CustomDate HijriDate { get; set; }
         public CustomDate GregDate { get; set; }
@@ -143,10 +143,10 @@ namespace BanglaCalendar.Services
                 i = IntPart(4000 * (l + 1) / 1461001);
                 l = l - IntPart(1461 * i / 4) + 31;
                 j = IntPart(80 * l / 2447);
-                day = (int)(l - IntPart(2447 * j / 80));
+                day = l - IntPart(2447 * j / 80);
                 l = IntPart(j / 11);
-                month = (int)(j + 2 - 12 * l);
-                year = (int)(100 * (n - 49) + i + l);
+                month = j + 2 - 12 * l;
+                year = 100 * (n - 49) + i + l;
             }
             else
             {
@@ -156,10 +156,10 @@ namespace BanglaCalendar.Services
                 n = IntPart((l - 1) / 365) - IntPart(l / 1461);
                 i = l - 365 * n + 30;
                 j = IntPart(80 * i / 2447);
-                day = (int)(i - IntPart(2447 * j / 80));
+                day = i - IntPart(2447 * j / 80);
                 i = IntPart(j / 11);
-                month = (int)(j + 2 - 12 * i);
-                year = (int)(4 * k + n + i - 4716);
+                month = j + 2 - 12 * i;
+                year = 4 * k + n + i - 4716;
             }
             return new CustomDate((int)day, (int)month, (int)year);
         }
@@ -190,9 +190,9 @@ namespace BanglaCalendar.Services
             j = (IntPart((10985 - l) / 5316)) * (IntPart((50 * l) / 17719)) + (IntPart(l / 5670)) *
                 (IntPart((43 * l) / 15238));
             l = l - (IntPart((30 - j) / 15)) * (IntPart((17719 * j) / 50)) - (IntPart(j / 16)) * (IntPart((15238 * j) / 43)) + 29;
-            month = (int)(IntPart((24 * l) / 709));
-            day = (int)(l - IntPart(709 * month / 24));
-            year = (int)(30 * n + j - 30);
+            month = IntPart((24 * l) / 709);
+            day = l - IntPart(709 * month / 24);
+            year = 30 * n + j - 30;
             return new CustomDate((int)day, (int)month, (int)year);
         }
         #endregion
