@@ -540,7 +540,7 @@ namespace BanglaCalendar.Views
             popup.PopupView.ShowFooter = false;
 
             // The sender is the cell StackLayout, whose first child is the hidden date label.
-            string[] date = ((((sender as StackLayout).Children[0] as Label).Text).Split('-'));
+            string[] date = ((sender as StackLayout).Children[0] as Label).Text.Split('-');
             CustomDate eDate = new CustomDate(Convert.ToInt32(date[0]), Convert.ToInt32(date[1]), Convert.ToInt32(date[2]));
 
             DataTemplate contentTemplate = new DataTemplate(() => new DateDetailView
