@@ -168,7 +168,7 @@ namespace BanglaCalendar.Services
 
         private CustomDate G2HZurich(int d, int m, int y)
         {
-            long jd, i, j, l, n, day, month, year;
+            long jd, j, l, n, day, month, year;
             // Dates from 15 October 1582 onward use the Gregorian formula for the Julian Day;
             // earlier dates use the Julian formula.
             if (y > 1582 || (y == 1582 && m > 10) || (y == 1582 && m == 10 && d >= 15))
